@@ -81,9 +81,10 @@ namespace RemovalTraces
             // pretreatment
             string lang = string.Empty;
             bool key = false;
+            string argsFile;
             // "/ja", "/en" and "/key" use continue, so they skip the key check below. This leaves
             // "/key" armed, and the next argument is what lands in ADSKey.
-            foreach (string f in Libs.ArgumentSplit(e.Args, ArgsURL, out string argsFile))
+            foreach (string f in Libs.ArgumentSplit(e.Args, ArgsURL, out argsFile))
             {
                 switch (f.ToLower())
                 {
