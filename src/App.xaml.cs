@@ -82,10 +82,18 @@ namespace RemovalTraces
             string lang = string.Empty;
             bool key = false;
             string argsFile;
-            // "/ja", "/en" and "/key" use continue, so they skip the key check below. This leaves
-            // "/key" armed, and the next argument is what lands in ADSKey.
+            // "/key" arms the key check, and the next argument is what lands in ADSKey.
             foreach (string f in Libs.ArgumentSplit(e.Args, ArgsURL, out argsFile))
             {
+                // Runs for the argument that follows "/key": it only names the stream, so it
+                // skips the switch.
+                if (key)
+                {
+                    key = false;
+                    ADSKey = f;
+                    continue;
+                }
+
                 switch (f.ToLower())
                 {
                     case "/ja": lang = "ja-JP"; continue;
@@ -98,14 +106,6 @@ namespace RemovalTraces
                     default:
                         FileList.Add(f);
                         break;
-                }
-
-                // Runs for the argument that follows "/key". That argument has already gone
-                // through the switch, so it is handled there as well as becoming the stream name.
-                if (key)
-                {
-                    key = false;
-                    ADSKey = f;
                 }
             }
 
