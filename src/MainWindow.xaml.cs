@@ -47,6 +47,8 @@ namespace RemovalTraces
         /// </summary>
         private bool _bStopped = false;
         private bool _darkmode = false;
+        // number of the latest run: an earlier run's countdown and message reset stop once a new one starts
+        private int _runNo = 0;
         // WindowHandle
         private nint Handle => new WindowInteropHelper(this).Handle;
         #endregion
@@ -271,6 +273,7 @@ namespace RemovalTraces
             AllowDrop = false;
             _bRunning = true;
             _bStopped = false;
+            int runNo = ++_runNo;
             RingProgress(true);
 
             // Items Clear
@@ -339,7 +342,7 @@ namespace RemovalTraces
             };
             downTimer.Tick += (s, e) =>
             {
-                if (_bStopped)
+                if (_bStopped || runNo != _runNo)
                 {
                     downTimer.Stop();
                     closeTime.Content = string.Empty;
@@ -361,9 +364,9 @@ namespace RemovalTraces
             await Dispatcher.InvokeAsync(async () =>
             {
                 // Three seconds after the run, the screen returns to the start prompt unless the
-                // user has touched the window.
+                // user has touched the window or started another run.
                 await Task.Delay(3000);
-                if (_bStopped) return;
+                if (_bStopped || runNo != _runNo) return;
 
                 msgText.Content = Properties.Resources.M_FIRST;
                 msgText.Visibility = Visibility.Visible;
@@ -404,7 +407,7 @@ namespace RemovalTraces
                 return false;
             }
 
-            if (0 < msgList.Items.Count)
+            if (0 < Dispatcher.Invoke(() => msgList.Items.Count))
             {
                 Dispatcher.Invoke((Action)(() =>
                 {
@@ -517,8 +520,10 @@ namespace RemovalTraces
                 process.StartInfo.RedirectStandardError = true;
 
                 process.Start();
+                // stderr is read alongside stdout, so a full stderr pipe can't block the child.
+                Task<string> errRead = process.StandardError.ReadToEndAsync();
                 stdOut = process.StandardOutput.ReadToEnd();
-                stdErr = process.StandardError.ReadToEnd();
+                stdErr = errRead.Result;
                 process.WaitForExit();
                 exitCode = process.ExitCode;
                 process.Close();
