@@ -461,7 +461,7 @@ namespace RemovalTraces
             string qKey = PSQuote(key);
 
             // Add File
-            string command = $"(gci {rec} {qFile} |?{{$_ | gi -Stream {qKey} -ErrorAction Ignore}}).fullname";
+            string command = $"(gci {rec} -LiteralPath {qFile} |?{{$_ | gi -Stream {qKey} -ErrorAction Ignore}}).fullname";
             if (!ExecPSProcess(command, out stdOut, out stdErr))
             {
                 return false;
@@ -485,7 +485,7 @@ namespace RemovalTraces
                 }
                 // The second pass repeats the same filter and removes the stream. It runs only
                 // when the first pass found something.
-                command = $"Get-ChildItem {rec} {qFile} |?{{$_ | Get-Item -Stream {qKey} -ErrorAction Ignore}}|Remove-Item -Stream {qKey}";
+                command = $"Get-ChildItem {rec} -LiteralPath {qFile} |?{{$_ | Get-Item -Stream {qKey} -ErrorAction Ignore}}|Remove-Item -Stream {qKey}";
                 if (!ExecPSProcess(command, out stdOut, out stdErr))
                 {
                     return false;
