@@ -397,19 +397,19 @@ namespace RemovalTraces
                 Condition.Wait();
                 if (clt.IsCancellationRequested)
                 {
-                    Dispatcher.Invoke((Action)(() => { msgText.Content = Properties.Resources.M_STOPEND + $"{count}/{total}"; }));
+                    Dispatcher.Invoke(() => { msgText.Content = Properties.Resources.M_STOPEND + $"{count}/{total}"; });
                     return false;
                 }
             }
             if (0 < error)
             {
-                Dispatcher.Invoke((Action)(() => { msgText.Content = error + " " + Properties.Resources.E_ADSFILE; }));
+                Dispatcher.Invoke(() => { msgText.Content = error + " " + Properties.Resources.E_ADSFILE; });
                 return false;
             }
 
             if (0 < Dispatcher.Invoke(() => msgList.Items.Count))
             {
-                Dispatcher.Invoke((Action)(() =>
+                Dispatcher.Invoke(() =>
                 {
                     // The summary is built before it is added, so Items.Count equals the number of
                     // cleared files listed. For example, 3 names give "3 ... Zone.Identifier".
@@ -418,7 +418,7 @@ namespace RemovalTraces
                     object it = msgList.Items.GetItemAt(ix);
                     msgList.SelectedIndex = ix;
                     msgList.ScrollIntoView(it);
-                }));
+                });
             }
             return true;
         }
@@ -474,14 +474,14 @@ namespace RemovalTraces
                 // entry per file.
                 foreach (string astr in stdOut.Split(["\r\n"], StringSplitOptions.RemoveEmptyEntries))
                 {
-                    Dispatcher.Invoke((Action)(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         msgList.Items.Add(new ListItem { Title = Path.GetFileName(astr) ?? "" });
                         int ix = msgList.Items.Count - 1;
                         object it = msgList.Items.GetItemAt(ix);
                         msgList.SelectedIndex = ix;
                         msgList.ScrollIntoView(it);
-                    }));
+                    });
                 }
                 // The second pass repeats the same filter and removes the stream. It runs only
                 // when the first pass found something.
