@@ -472,11 +472,11 @@ namespace RemovalTraces
             {
                 // Each output line is one full path. Empty lines are dropped, so the list gets one
                 // entry per file.
-                foreach (string astr in stdOut.Split(["\r\n"], StringSplitOptions.RemoveEmptyEntries))
+                foreach (string fullName in stdOut.Split(["\r\n"], StringSplitOptions.RemoveEmptyEntries))
                 {
                     Dispatcher.Invoke(() =>
                     {
-                        msgList.Items.Add(new ListItem { Title = Path.GetFileName(astr) ?? "" });
+                        msgList.Items.Add(new ListItem { Title = Path.GetFileName(fullName) ?? "" });
                         int ix = msgList.Items.Count - 1;
                         object it = msgList.Items.GetItemAt(ix);
                         msgList.SelectedIndex = ix;
