@@ -72,13 +72,13 @@ namespace RemovalTraces
             SourceInitialized += (s, e) =>
             {
                 // When no saved position can be applied, the window is centred on the primary
-                // screen, at zero size.
+                // screen, keeping its size.
                 if (!Win32API.SetWindowPosition(Properties.Settings.Default.MainWindow, this, true, false))
                 {
                     Rect scr = Win32API.GetPrimaryScreen();
                     int x = (int)(scr.Left + (scr.Width - ActualWidth) / 2);
                     int y = (int)(scr.Top + (scr.Height - ActualHeight) / 2);
-                    // SWP_NOSIZE | SWP_NOZORDER | SWP_SHOWWINDOW
+                    // SWP_NOSIZE | SWP_NOZORDER | SWP_NOACTIVATE
                     Win32API.SetWindowPos(Handle, 0, x, y, 0, 0, 21u);
                 }
                 // hook
@@ -381,7 +381,7 @@ namespace RemovalTraces
             int error = 0;
             int total = vFiles.Length;
 
-            // Check LinkFile
+            // Each file or folder
             foreach (string f in vFiles)
             {
                 // A failure on one entry is counted and the loop goes on. Only cancellation ends
